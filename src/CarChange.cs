@@ -99,11 +99,11 @@ public class CarChange : MonoBehaviour {
 
 	void showDialogs ()
 	{
-		// Here the balance must be strictly above the price. With a price of 500, a balance of
-		// exactly 500 shows the insufficient-cash popup instead of buying.
-		if (activeObjectIdx == 1 && PlayerPrefs.GetInt ("TotalEarning") > Vehicle2Price && PlayerPrefs.GetInt ("Vehicle2") == 0) {
+		// A balance of at least the price buys, as in unlockFunction: with a price of 500, a balance of
+		// exactly 500 buys.
+		if (activeObjectIdx == 1 && PlayerPrefs.GetInt ("TotalEarning") >= Vehicle2Price && PlayerPrefs.GetInt ("Vehicle2") == 0) {
 			unlockFunction ();
-		} else if (activeObjectIdx == 2 && PlayerPrefs.GetInt ("TotalEarning") > Vehicle3Price && PlayerPrefs.GetInt ("Vehicle3") == 0) {
+		} else if (activeObjectIdx == 2 && PlayerPrefs.GetInt ("TotalEarning") >= Vehicle3Price && PlayerPrefs.GetInt ("Vehicle3") == 0) {
 			unlockFunction ();
 		}
 		else

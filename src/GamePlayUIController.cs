@@ -143,7 +143,7 @@ public class GamePlayUIController : MonoBehaviour {
 	public void MenuFunction(){
 
 		loading.SetActive (true);
-		SceneManager.LoadSceneAsync ("Jeep Selection");
+		SceneManager.LoadSceneAsync ("Vehicle Selection");
 
 	}
 
@@ -180,7 +180,7 @@ public class GamePlayUIController : MonoBehaviour {
 				PlayerPrefs.SetString ("GameOver", "LevelComplete");
 				SceneManager.LoadSceneAsync ("Game Over");
 
-				PlayerPrefs.SetFloat ("Time", mytime);
+				PlayerPrefs.SetInt ("Time", (int)mytime);
 
 			}
 
