@@ -187,6 +187,7 @@ public static class Program
 			vehicle.SetActive (false);
 			vehicle.AddComponent<Collider> ();
 			vehicle.AddComponent<PassengersControllingScript> ();
+			vehicle.AddComponent<RayCastControllerScript> ();
 		}
 		gameManager.spawnPoint = Make ("Spawn Points");
 		gameManager.parkingPoint = Make ("Parking Points");

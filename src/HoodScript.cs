@@ -182,9 +182,9 @@ public class HoodScript : MonoBehaviour
 				}
 
 			}
-			// Every gameOver, including a missed last passenger, is reported as "Crash" with
-			// Earning and Time zeroed.
-			if (gameOver) {
+			// Every other gameOver, including a missed last passenger, is reported as "Crash" with
+			// Earning and Time zeroed; a time-up has been reported as "TimeUp" above.
+			else if (gameOver) {
 				PlayerPrefs.SetInt ("Earning", 0);
 				PlayerPrefs.SetInt ("Time", 0);
 				PlayerPrefs.SetString ("GameOver", "Crash");

@@ -24,6 +24,23 @@ public class GameTests
 		return screen.Substring (screen.IndexOf (": ") + 2).Split (" | ");
 	}
 
+	/// <summary>Runs the commands in turn and gives the last screen's names.</summary>
+	static string[] Play (params string[] commands)
+	{
+		string screen = null;
+		foreach (var command in commands)
+			screen = Program.Run (command);
+		return Shown (screen);
+	}
+
+	/// <summary>Level 1 in the first vehicle, as chosen in the menus.</summary>
+	static void StartLevel1 ()
+	{
+		PlayerPrefs.SetInt ("Vehicle", 1);
+		PlayerPrefs.SetInt ("Level", 1);
+		Program.Load ("GamePlay");
+	}
+
 	[Fact]
 	public void VehiclesAreBrowsedAndBoughtWithAtLeastThePrice ()
 	{
@@ -127,5 +144,78 @@ public class GameTests
 		Application.platform = RuntimePlatform.LinuxPlayer;
 		Assert.True (Application.hasQuit);
 		Application.hasQuit = false;
+	}
+
+	[Fact]
+	public void AWholeLevelIsCompletedWithBothPassengersDropped ()
+	{
+		PlayerPrefs.SetInt ("TotalEarning", 50);
+		PlayerPrefs.SetInt ("UnlockedLevel", 1);
+		StartLevel1 ();
+		Assert.Contains ("Good Job", Play ("drive PickPoint", "wait 2", "drive DropPoint"));
+		Assert.Contains ("Passenger Earning \"100 XP\"", Play ("wait 3"));
+		var shown = Play ("drive PickPoint", "wait 2", "drive DropPoint", "wait 3");
+		Assert.Contains ("Level Complete", shown);
+		Assert.Contains ("Total Earning \"200 $\"", shown);
+		Assert.Contains ("Passengers Dropped \"2\"", shown);
+		Assert.Equal ("LevelComplete", PlayerPrefs.GetString ("GameOver"));
+		Assert.Equal (250, PlayerPrefs.GetInt ("TotalEarning"));
+		Assert.Equal (2, PlayerPrefs.GetInt ("UnlockedLevel"));
+	}
+
+	[Fact]
+	public void AMissedPassengerMovesOnAndAMissedLastOneEndsTheLevel ()
+	{
+		StartLevel1 ();
+		Assert.Contains (Play ("drive PickPoint", "wait 2"), name => name.StartsWith ("Passenger Drop Time"));
+		Assert.DoesNotContain (Play ("wait 60"), name => name.StartsWith ("Passenger Drop Time"));
+		Assert.True (Object.FindObjectOfType<GameManager> ().childPassengers [1].activeSelf);
+		Assert.Contains ("Crash", Play ("wait 3", "drive PickPoint", "wait 2", "wait 60"));
+
+		StartLevel1 ();
+		var shown = Play ("drive PickPoint", "wait 2", "drive DropPoint", "wait 3", "drive PickPoint", "wait 65");
+		Assert.Contains ("Level Complete", shown);
+		Assert.Contains ("Passengers Dropped \"1\"", shown);
+	}
+
+	[Fact]
+	public void TimeUpWithNoPassengerDroppedEarnsNothing ()
+	{
+		StartLevel1 ();
+		Assert.Contains ("Time Up", Play ("wait 301"));
+		Assert.Equal ("TimeUp", PlayerPrefs.GetString ("GameOver"));
+		Assert.Equal (0, PlayerPrefs.GetInt ("TotalEarning"));
+	}
+
+	[Fact]
+	public void DrivingIntoTheObstacleIsACrash ()
+	{
+		StartLevel1 ();
+		Assert.Contains ("Mission Failed", Play ("drive Obstacle"));
+		var screen = Program.Run ("wait 2.1");
+		Assert.StartsWith ("Game Over:", screen);
+		Assert.Contains ("Crash", Shown (screen));
+	}
+
+	[Fact]
+	public void ThePauseMenuStopsTheClocksRestartsGoesToTheMenuAndSkips ()
+	{
+		StartLevel1 ();
+		Play ("drive PickPoint", "wait 2");
+		var paused = Program.Run ("pauseFunction");
+		Assert.Contains ("Pause Menu", Shown (paused));
+		Assert.Equal (paused, Program.Run ("wait 5"));
+		var resumed = Program.Run ("ResumeFun");
+		Assert.DoesNotContain ("Pause Menu", Shown (resumed));
+		Assert.NotEqual (resumed, Program.Run ("wait 1"));
+
+		Assert.Contains ("Loading", Play ("RestartFun"));
+		Assert.Equal (new[] { "Time \" 4:59\"", "Passenger Earning \"0 XP\"" }, Play ("wait 2.1"));
+		Assert.StartsWith ("Vehicle Selection:", Program.Run ("MenuFun"));
+
+		StartLevel1 ();
+		Play ("drive PickPoint", "wait 2", "drive DropPoint");
+		Assert.StartsWith ("Game Over:", Program.Run ("LevelSkip"));
+		Assert.Equal (100, PlayerPrefs.GetInt ("TotalEarning"));
 	}
 }
