@@ -42,7 +42,7 @@ public class GamePlayUIController : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		// While paused the countdown stops, but Time.timeScale stays 1, so physics keeps running.
+		// While paused the countdown stops, and Time.timeScale is 0, so physics stops too.
 		if(!isPause){
 		
 		mytime -= Time.deltaTime;
@@ -76,8 +76,9 @@ public class GamePlayUIController : MonoBehaviour {
 		// Cleared at start so a time-up run carries no earlier earning.
 		PlayerPrefs.SetInt ("Earning", 0);
 
-		// Levels outside 1–10 leave mytime at 0, so the first frame ends the level as time up.
-		switch(level_Num){
+		// Levels 11–20 repeat the times of 1–10. Level 0 leaves mytime at 0, so the first frame ends
+		// the level as time up.
+		switch((level_Num - 1) % 10 + 1){
 
 			case 1:
 				mytime = 300;
@@ -127,6 +128,7 @@ public class GamePlayUIController : MonoBehaviour {
 
 		ADController.instance.ShowUnityAd ();
 		AudioListener.volume = 0;
+		Time.timeScale = 0;
 		pause_Menu.SetActive(true);
 		isPause = true;
 
@@ -150,6 +152,8 @@ public class GamePlayUIController : MonoBehaviour {
 	public void ResumeFunction(){
 
 		pause_Menu.SetActive (false);
+		AudioListener.volume = 1;
+		Time.timeScale = 1;
 		isPause = false;
 		
 
@@ -163,6 +167,7 @@ public class GamePlayUIController : MonoBehaviour {
 
 				PlayerPrefs.SetString ("GameOver", "TimeUp");
 				SceneManager.LoadSceneAsync ("Game Over");
+				enabled = false;
 
 			} else if (isGameCompleted) {
 
@@ -181,6 +186,7 @@ public class GamePlayUIController : MonoBehaviour {
 				SceneManager.LoadSceneAsync ("Game Over");
 
 				PlayerPrefs.SetInt ("Time", (int)mytime);
+				enabled = false;
 
 			}
 

@@ -111,6 +111,8 @@ namespace UnityEngine
 	public class MonoBehaviour : Component
 	{
 		internal bool awoken, started;
+		/// <summary>A disabled script gets no Update.</summary>
+		public bool enabled = true;
 
 		public void Invoke (string methodName, float time)
 		{
@@ -382,7 +384,7 @@ namespace UnityEngine
 					Call (script, "Start");
 				}
 			foreach (var script in scripts)
-				if (script.started && script.gameObject.activeInHierarchy)
+				if (script.started && script.enabled && script.gameObject.activeInHierarchy)
 					Call (script, "Update");
 			Touch ();
 			// A small margin keeps a sum of float frame lengths from falling just short of a due time.
