@@ -37,8 +37,8 @@ public class CarChange : MonoBehaviour {
 	{
 
 		AudioListener.volume = 1f;
-		// -1 is SleepTimeout.NeverSleep, which keeps the screen on while browsing.
-		Screen.sleepTimeout=-1;
+		// Keeps the screen on while browsing.
+		Screen.sleepTimeout=SleepTimeout.NeverSleep;
 		Time.timeScale = 1f;
 		isLocked = false;
 		totalEarningTxt.text = "" + PlayerPrefs.GetInt ("TotalEarning") + " $";
