@@ -8,7 +8,7 @@ public class GamePlayUIController : MonoBehaviour {
 
 	public GameObject pause_Menu, loading, controls;
 	public Text timeText;
-	private TimeSpan remianingTime;
+	private TimeSpan remainingTime;
 	[HideInInspector]public bool isGameCompleted;
 	private bool isPause;
 	[HideInInspector]public int earning;
@@ -47,15 +47,15 @@ public class GamePlayUIController : MonoBehaviour {
 		
 		mytime -= Time.deltaTime;
 
-		remianingTime = TimeSpan.FromSeconds(mytime);
+		remainingTime = TimeSpan.FromSeconds(mytime);
 
-			if (remianingTime > TimeSpan.FromSeconds (60)) {
+			if (remainingTime > TimeSpan.FromSeconds (60)) {
 				// TimeSpan prints "hh:mm:ss.fffffff"; 125.5 s gives "00:02:05.5000000", so
 				// Substring(4,4) is "2:05".
-				timeText.text = " " + remianingTime.ToString ().Substring (4, 4); 
+				timeText.text = " " + remainingTime.ToString ().Substring (4, 4); 
 			} else {
 				// 45.2 s gives "00:00:45.2000000"; Substring(6,2) is "45".
-				timeText.text = " " + remianingTime.ToString ().Substring (6, 2) + " Sec";
+				timeText.text = " " + remainingTime.ToString ().Substring (6, 2) + " Sec";
 			}
 
 			if (mytime < 20) {
