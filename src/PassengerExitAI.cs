@@ -6,7 +6,6 @@ public class PassengerExitAI : MonoBehaviour
     public float speed;
 	public string targetTagName;
 	private Transform target ;
-	private GameObject tempObj;
 	private Animator m_animatorObj;
 
 	 void Awake()
@@ -22,8 +21,7 @@ public class PassengerExitAI : MonoBehaviour
 		m_animatorObj = this.transform.GetChild(0).GetComponent<Animator>();
 		// Overrides the 1.0 set in Awake, so speed is always 2 at start.
 		speed = 2.0F;
-		tempObj = GameObject.FindGameObjectWithTag(targetTagName);
-		target = tempObj.transform;
+		target = GameObject.FindGameObjectWithTag(targetTagName).transform;
 		m_animatorObj.SetBool("IsParked", true);
 	}
 
